@@ -97,6 +97,8 @@ namespace RQCharacterWindows {
             this.Text = "RQCharacter - ";
             this.Load += new System.EventHandler(this.Form1_Load);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+            this.KeyPreview = true;
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
             this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.Form1_HelpRequested);
             this.tcOne.ResumeLayout(false);
             this.ResumeLayout(false);

@@ -31,7 +31,7 @@ namespace RQCharacterWindows
         private void Form1_Load(object sender, EventArgs e)
         {
             stAppPath = System.IO.Directory.GetCurrentDirectory();
-            string stFilePath = stAppPath + "\\character.xml";
+            string stFilePath = System.IO.Path.Combine(stAppPath, "character.xml");
 
             if (!System.IO.File.Exists(stFilePath)) 
             { //we don't have a character, go to new
@@ -40,8 +40,8 @@ namespace RQCharacterWindows
             else 
             {
                 stCharacterFile = stFilePath;
+                populateCharacter(stCharacterFile);
             }
-            populateCharacter(stCharacterFile);
             populateDice();
         }
 
@@ -117,7 +117,7 @@ namespace RQCharacterWindows
 
         private void populateDice()
         {
-            string stFilePath = stAppPath + "\\dice.xml";
+            string stFilePath = System.IO.Path.Combine(stAppPath, "dice.xml");
 
             if (System.IO.File.Exists(stFilePath))
             {
@@ -179,7 +179,7 @@ namespace RQCharacterWindows
             Random rndLonginus = new Random();
             iRoll = rndLonginus.Next(iMinimum[iSelIndex], iMaximum[iSelIndex] + 1);
             System.Media.SoundPlayer my_wave = new System.Media.SoundPlayer();
-            my_wave.SoundLocation = System.Windows.Forms.Application.StartupPath + "\\dice roll.wav";
+            my_wave.SoundLocation = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "dice roll.wav");
             my_wave.Play();
             System.Threading.Thread.Sleep(2500);
             System.Windows.Forms.MessageBox.Show(iRoll.ToString(), "Dice result: " + stDiceArray[iSelIndex]);
@@ -394,6 +394,16 @@ namespace RQCharacterWindows
             stHelp = stHelp + "Also, within the tabs, you can use Ctrl + O to open a new character sheet, Ctrl + S to save it, and if you open the blank template, it'll just create a new one.\n\r";
             stHelp = stHelp + "Lastly, Alt + L to edit label for textbox or drop down when focused on them within the tab page.";
             MessageBox.Show(stHelp, "Keystrokes", MessageBoxButtons.OK, MessageBoxIcon.Question);            
+        }
+
+        private void Form1_KeyDown(object sender, KeyEventArgs e)
+        {
+            //mono turns no F1 into HelpRequested, so ask for the keystrokes here
+            if (e.KeyCode == Keys.F1)
+            {
+                e.Handled = true;
+                Form1_HelpRequested(this, null);
+            }
         }
 
         private string nodeListString(XmlNodeList srcNodeList)
@@ -646,10 +656,10 @@ namespace RQCharacterWindows
         private void brandNewCharacter()
         {
             blEdited = true;
-            stCharacterFile = stAppPath + "\\character.xml";
+            stCharacterFile = System.IO.Path.Combine(stAppPath, "character.xml");
             openFileDialog1.FileName = "character.xml";
             saveFileDialog1.FileName = "character.xml";
-            populateCharacter(stAppPath + "\\blank.xml");
+            populateCharacter(System.IO.Path.Combine(stAppPath, "blank.xml"));
             frmNewChar frmNewChar = new frmNewChar();
             frmNewChar.DoUpdate(this);
             this.Hide();
@@ -660,7 +670,7 @@ namespace RQCharacterWindows
         {
             //take a fully qualified file path, return only file name
             string stReturn = "";
-            char[] charSep = new char[] { '\\' };
+            char[] charSep = new char[] { System.IO.Path.DirectorySeparatorChar };
             string[] stEachPath = stFullName.Split(charSep);
             stReturn = stEachPath[stEachPath.Count()-1];
             return stReturn;
