@@ -70,7 +70,7 @@ namespace RQCharacterWindows
                 for (itr = 1; itr <= (nodelist.Count - 1); itr++)
                 {
                     xItem = nodelist[itr];
-                    tcOne.TabPages.Add(xItem.Name);
+                    tcOne.TabPages.Add(XmlConvert.DecodeName(xItem.Name));
                     populateChildren(xItem.ChildNodes, tcOne.TabPages[itr]);
                 }
             }
@@ -569,8 +569,8 @@ namespace RQCharacterWindows
             TextBox txtHistory = (TextBox)tcOne.TabPages[0].Controls[1];
             txtHistory.Text = txtHistory.Text.Replace("\"", "'");
             txtHistory.Text = txtHistory.Text.Replace("&", " and ");
-            myStream = myStream + "<item name=\"cName\" value=\"" + stCName + "\" />";
-            myStream = myStream + "<item name=\"cHistory\" value=\"" + txtHistory.Text.Replace("\"", "\"\"") + "\" />";
+            myStream = myStream + "<item name=\"cName\" value=\"" + System.Security.SecurityElement.Escape(stCName) + "\" />";
+            myStream = myStream + "<item name=\"cHistory\" value=\"" + System.Security.SecurityElement.Escape(txtHistory.Text.Replace("\"", "\"\"")) + "\" />";
             myStream = myStream + XMLForControls(tcOne.TabPages[0]);
 
             myStream = myStream + "</description>\n\r";
@@ -579,9 +579,9 @@ namespace RQCharacterWindows
             {
                 for (int itr = 1; itr < tcOne.TabCount; itr++)
                 {
-                    myStream = myStream + "<" + tcOne.TabPages[itr].Text + ">\n\r";
+                    myStream = myStream + "<" + XmlConvert.EncodeLocalName(tcOne.TabPages[itr].Text) + ">\n\r";
                     myStream = myStream + XMLForControls(tcOne.TabPages[itr]);
-                    myStream = myStream + "</" + tcOne.TabPages[itr].Text + ">\n\r";
+                    myStream = myStream + "</" + XmlConvert.EncodeLocalName(tcOne.TabPages[itr].Text) + ">\n\r";
 
                 }
             }
@@ -605,7 +605,7 @@ namespace RQCharacterWindows
                     {
                         if (ctl.GetType().ToString().Contains("ombo"))
                         {
-                            stXML = stXML + "<item name=\"" + ctlLabel.Text + "\">\n\r";
+                            stXML = stXML + "<item name=\"" + System.Security.SecurityElement.Escape(ctlLabel.Text) + "\">\n\r";
                             ComboBox cbChildItems = (ComboBox)ctl;
                             stXML = stXML + XMLForCBChildren(cbChildItems);
                             stXML = stXML + "</item>\n\r";
@@ -613,7 +613,7 @@ namespace RQCharacterWindows
                         else
                         {
                             TextBox txtChildItems = (TextBox)ctl;
-                            stXML = stXML + "<item name=\"" + ctlLabel.Text + "\" value=\"" + (txtChildItems.Text).Replace("&", " and ").Replace("\"", "'") + "\" />\n\r";
+                            stXML = stXML + "<item name=\"" + System.Security.SecurityElement.Escape(ctlLabel.Text) + "\" value=\"" + System.Security.SecurityElement.Escape((txtChildItems.Text).Replace("&", " and ").Replace("\"", "'")) + "\" />\n\r";
                         }
                     }
                 } 
@@ -637,7 +637,7 @@ namespace RQCharacterWindows
                         stName = itemstring.Split(':')[0];
                         stValue = itemstring.Split(':')[1];
                         stValue = stValue.Trim();
-                        stValue = stValue.Replace("&", " and ").Replace("\"", "'");
+                        stValue = System.Security.SecurityElement.Escape(stValue.Replace("&", " and ").Replace("\"", "'"));
                     }
                     catch (Exception e)
                     {
@@ -647,7 +647,7 @@ namespace RQCharacterWindows
                         MessageBox.Show(stMessage, "error");
                     }
 
-                    stReturnXML = stReturnXML + "<subitem name=\"" + stName + "\" value=\"" + stValue + "\" />\n\r";
+                    stReturnXML = stReturnXML + "<subitem name=\"" + System.Security.SecurityElement.Escape(stName) + "\" value=\"" + stValue + "\" />\n\r";
                 }
             }
             return stReturnXML;

@@ -96,7 +96,7 @@ namespace RQCharacterWindows.Tests
         }
 
         //runs act while a timer answers each message box (under mono) with dr, and presses Open or Save
-        //in a file dialog, which keeps the file name that Form1 gave it; returns what they said.
+        //in a file dialog, which keeps the file name that Form1 gave it, closing it if that throws; returns what they said.
         //the press is posted, as a message box that it opens gets no tick while a tick runs
         private static List<string> Answer(DialogResult dr, Action act)
         {
@@ -119,7 +119,7 @@ namespace RQCharacterWindows.Tests
                         answered.Add(frm);
                         stSeen.Add(frm.Text);
                         Button btnFile = All(frm).OfType<Button>().First(b => frm.Text.StartsWith(b.Text) && b.Text != "");
-                        frm.BeginInvoke(new Action(btnFile.PerformClick));
+                        frm.BeginInvoke(new Action(() => { try { btnFile.PerformClick(); } catch { frm.Close(); } }));
                     }
                 }
             };
@@ -338,10 +338,12 @@ namespace RQCharacterWindows.Tests
         {
             frmMain = Start(stSheet);
             File.Delete(Path.Combine(stDir, "character.xml"));
-            Tab(1).Controls[1].Text = "55 & \"more\"";
+            Tab(1).Text = "1st_&_Skills";
+            Tab(1).Controls[0].Text = "Climb <\"&\">";
+            Tab(1).Controls[1].Text = "55 & \"more\" <";
             Assert.Equal(new[] { "Save As", "message box: saved" }, Answer(DialogResult.OK, () => Key("tcOne_KeyDown", Get<TabControl>(frmMain, "tcOne"), Keys.Control | Keys.S)));
             Assert.False(frmMain.blEdited);
-            Assert.Equal(stRurik.Replace("|40|", "|55  and  'more'|"), Sheet(Start(null)));
+            Assert.Equal(stRurik.Replace("Skills|Climb|40|", "1st_&_Skills|Climb <\"&\">|55  and  'more' <|"), Sheet(Start(null)));
         }
 
         [Fact]
