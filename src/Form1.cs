@@ -302,7 +302,7 @@ namespace RQCharacterWindows
             lblReturn.AutoSize = true;
             lblReturn.Text = stDescription;
 
-            char[] charSep = new char[] {','};
+            char[] charSep = new char[] {'\n'};
             string[] stItems = stText.Split(charSep);
 
             cbReturn.TabIndex = maxtop + 1;
@@ -411,7 +411,7 @@ namespace RQCharacterWindows
             string stReturn = "";
             for (int cnt = 0; cnt <= (srcNodeList.Count - 1); cnt++)
             {
-                stReturn = stReturn + srcNodeList[cnt].Attributes[0].Value + ": " + srcNodeList[cnt].Attributes[1].Value + ",";
+                stReturn = stReturn + srcNodeList[cnt].Attributes[0].Value + ": " + srcNodeList[cnt].Attributes[1].Value + "\n";
             }
             //take off last character
             stReturn = stReturn.Substring(0, (stReturn.Length - 1));

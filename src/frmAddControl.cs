@@ -23,8 +23,8 @@ namespace RQCharacterWindows
         {
             if (rbList.Checked)
             {
-                //the value is a comma separated list of "name: value" entries
-                frmMain.addChildListbox(tpTarget, 100, txtLabel.Text, txtValue.Text);
+                //the value is a comma separated list of "name: value" entries, which addChildListbox takes one a line
+                frmMain.addChildListbox(tpTarget, 100, txtLabel.Text, txtValue.Text.Replace(',', '\n'));
             }
             else
             {

@@ -341,9 +341,10 @@ namespace RQCharacterWindows.Tests
             Tab(1).Text = "1st_&_Skills";
             Tab(1).Controls[0].Text = "Climb <\"&\">";
             Tab(1).Controls[1].Text = "55 & \"more\" <";
+            ((ComboBox)Tab(1).Controls[3]).Items[1] = "Bow: 30, long";
             Assert.Equal(new[] { "Save As", "message box: saved" }, Answer(DialogResult.OK, () => Key("tcOne_KeyDown", Get<TabControl>(frmMain, "tcOne"), Keys.Control | Keys.S)));
             Assert.False(frmMain.blEdited);
-            Assert.Equal(stRurik.Replace("Skills|Climb|40|", "1st_&_Skills|Climb <\"&\">|55  and  'more' <|"), Sheet(Start(null)));
+            Assert.Equal(stRurik.Replace("Skills|Climb|40|", "1st_&_Skills|Climb <\"&\">|55  and  'more' <|").Replace("30", "30, long"), Sheet(Start(null)));
         }
 
         [Fact]
