@@ -345,7 +345,7 @@ namespace RQCharacterWindows
             {
                 stCurSelected = curCB.SelectedItem.ToString();
                 stVName = stCurSelected.Split(':')[0];
-                stVValue = stCurSelected.Split(':')[1];
+                stVValue = stCurSelected.Substring(Math.Min(stVName.Length + 1, stCurSelected.Length));
                 stVValue = stVValue.Trim();
                 frmAddEdit frmAdd = new frmAddEdit();
                 frmAdd.blSave = true;
@@ -566,7 +566,7 @@ namespace RQCharacterWindows
             string myStream;
             myStream = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\n\r<character>\n\r<description>\n\r";
 
-            TextBox txtHistory = (TextBox)tcOne.TabPages[0].Controls[1];
+            TextBox txtHistory = tcOne.TabPages[0].Controls.OfType<TextBox>().FirstOrDefault(t => this.GetNextControl(t, false).Text == "History") ?? new TextBox();
             txtHistory.Text = txtHistory.Text.Replace("\"", "'");
             txtHistory.Text = txtHistory.Text.Replace("&", " and ");
             myStream = myStream + "<item name=\"cName\" value=\"" + System.Security.SecurityElement.Escape(stCName) + "\" />";
@@ -635,7 +635,7 @@ namespace RQCharacterWindows
                     {
                         itemstring = cbParent.Items[itr].ToString();
                         stName = itemstring.Split(':')[0];
-                        stValue = itemstring.Split(':')[1];
+                        stValue = itemstring.Substring(Math.Min(stName.Length + 1, itemstring.Length));
                         stValue = stValue.Trim();
                         stValue = System.Security.SecurityElement.Escape(stValue.Replace("&", " and ").Replace("\"", "'"));
                     }
