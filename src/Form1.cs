@@ -637,7 +637,7 @@ namespace RQCharacterWindows
                         stName = itemstring.Split(':')[0];
                         stValue = itemstring.Substring(Math.Min(stName.Length + 1, itemstring.Length));
                         stValue = stValue.Trim();
-                        stValue = System.Security.SecurityElement.Escape(stValue.Replace("&", " and ").Replace("\"", "'"));
+                        stValue = stValue.Replace("&", " and ").Replace("\"", "'");
                     }
                     catch (Exception e)
                     {
@@ -647,7 +647,7 @@ namespace RQCharacterWindows
                         MessageBox.Show(stMessage, "error");
                     }
 
-                    stReturnXML = stReturnXML + "<subitem name=\"" + System.Security.SecurityElement.Escape(stName) + "\" value=\"" + stValue + "\" />\n\r";
+                    stReturnXML = stReturnXML + "<subitem name=\"" + System.Security.SecurityElement.Escape(stName) + "\" value=\"" + System.Security.SecurityElement.Escape(stValue) + "\" />\n\r";
                 }
             }
             return stReturnXML;
