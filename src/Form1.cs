@@ -129,13 +129,13 @@ namespace RQCharacterWindows
                 string stMax = "";
                 string stMin = "";
                 int itr;
-                string curnitr;
+                string stCurDice;
                 for(itr = 0; itr <= (nodelist.Count - 1); itr++)
                 {
-                    curnitr = nodelist[itr].Attributes[0].Value;
-                    stDices = stDices + curnitr + ",";
-                    stMin = stMin + curnitr.Substring(0, curnitr.LastIndexOf('-')) + ",";
-                    stMax = stMax + curnitr.Substring(curnitr.LastIndexOf('-') + 1, curnitr.Length - curnitr.LastIndexOf('-') - 1) + ",";
+                    stCurDice = nodelist[itr].Attributes[0].Value;
+                    stDices = stDices + stCurDice + ",";
+                    stMin = stMin + stCurDice.Substring(0, stCurDice.LastIndexOf('-')) + ",";
+                    stMax = stMax + stCurDice.Substring(stCurDice.LastIndexOf('-') + 1, stCurDice.Length - stCurDice.LastIndexOf('-') - 1) + ",";
                 }
                 //take of the last comma
                 stDices = stDices.Substring(0, (stDices.Length - 1));
@@ -176,8 +176,8 @@ namespace RQCharacterWindows
                 cmbDice.SelectedIndex = 0;
                 iSelIndex = 0;
             }
-            Random rndLonginus = new Random();
-            iRoll = rndLonginus.Next(iMinimum[iSelIndex], iMaximum[iSelIndex] + 1);
+            Random rndDice = new Random();
+            iRoll = rndDice.Next(iMinimum[iSelIndex], iMaximum[iSelIndex] + 1);
             System.Media.SoundPlayer my_wave = new System.Media.SoundPlayer();
             my_wave.SoundLocation = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "dice roll.wav");
             my_wave.Play();
@@ -197,18 +197,18 @@ namespace RQCharacterWindows
 
         private int farRight(Control ctlParent)
         {
-            int lngRightMost = 0;
+            int iRightMost = 0;
            if (ctlParent.HasChildren)
             {
                 for (int itr = 0; itr <= ctlParent.Controls.Count - 1; itr++)
                 {
-                    if (ctlParent.Controls[itr].Left + ctlParent.Controls[itr].Width > lngRightMost)
+                    if (ctlParent.Controls[itr].Left + ctlParent.Controls[itr].Width > iRightMost)
                     {
-                        lngRightMost = ctlParent.Controls[itr].Left + ctlParent.Controls[itr].Width;
+                        iRightMost = ctlParent.Controls[itr].Left + ctlParent.Controls[itr].Width;
                     }
                 }
             }
-            return lngRightMost;        
+            return iRightMost;        
         }
 
         private int lowerLevel(Control ctlParent) 
@@ -232,26 +232,26 @@ namespace RQCharacterWindows
             TextBox txtReturn = new TextBox();
             Label lblReturn = new Label();
 
-            int maxtop = 0;
+            int iNextTabIndex = 0;
 
             if (ctlParentControl.HasChildren)
             {
                 for (int itr = 0; itr <= ctlParentControl.Controls.Count - 1; itr++)
                 {
-                    if (maxtop < ctlParentControl.Controls[itr].TabIndex)
+                    if (iNextTabIndex < ctlParentControl.Controls[itr].TabIndex)
                     {
-                        maxtop = ctlParentControl.Controls[itr].TabIndex + 1;
+                        iNextTabIndex = ctlParentControl.Controls[itr].TabIndex + 1;
                     }
                 }
             }
-            lblReturn.TabIndex = maxtop;
+            lblReturn.TabIndex = iNextTabIndex;
 
             lblReturn.Left = 2;
             lblReturn.AutoSize = true;
             lblReturn.Text = stDescription;
             
             txtReturn.Text = stText;
-            txtReturn.TabIndex = maxtop + 1;
+            txtReturn.TabIndex = iNextTabIndex + 1;
 
             txtReturn.Multiline = true;
             txtReturn.WordWrap = true;
@@ -284,19 +284,19 @@ namespace RQCharacterWindows
             ComboBox cbReturn = new ComboBox();
             Label lblReturn = new Label();
 
-            int maxtop = 0;
+            int iNextTabIndex = 0;
 
             if (ctlParentControl.HasChildren)
             {
                 for (int itr = 0; itr <= ctlParentControl.Controls.Count - 1; itr++)
                 {
-                    if (maxtop < ctlParentControl.Controls[itr].TabIndex)
+                    if (iNextTabIndex < ctlParentControl.Controls[itr].TabIndex)
                     {
-                        maxtop = ctlParentControl.Controls[itr].TabIndex + 1;
+                        iNextTabIndex = ctlParentControl.Controls[itr].TabIndex + 1;
                     }
                 }
             }
-            lblReturn.TabIndex = maxtop;
+            lblReturn.TabIndex = iNextTabIndex;
 
             lblReturn.Left = 2;
             lblReturn.AutoSize = true;
@@ -305,7 +305,7 @@ namespace RQCharacterWindows
             char[] charSep = new char[] {'\n'};
             string[] stItems = stText.Split(charSep);
 
-            cbReturn.TabIndex = maxtop + 1;
+            cbReturn.TabIndex = iNextTabIndex + 1;
 
             for (int itr = 0; itr <= stItems.Length - 1; itr++)
             {
@@ -372,17 +372,17 @@ namespace RQCharacterWindows
                 DialogResult dr = MessageBox.Show("Are you sure you want to trash this combo box?", "confirmation", MessageBoxButtons.OKCancel);
                 if (dr == DialogResult.OK)
                 {
-                    Label stText = (Label)this.GetNextControl(curCB, false);
-                    curCB.Parent.Controls.Remove(stText);
+                    Label lblText = (Label)this.GetNextControl(curCB, false);
+                    curCB.Parent.Controls.Remove(lblText);
                     curCB.Parent.Controls.Remove(curCB);
                     btnRoll.Focus();
                 }
             }
             else if (e.Alt && e.KeyCode == Keys.L)
             {
-                Label stText = (Label)this.GetNextControl(curCB, false);
+                Label lblText = (Label)this.GetNextControl(curCB, false);
                 frmLabelEdit frmLabel = new frmLabelEdit();
-                frmLabel.DoUpdate(stText.Text, this, stText);
+                frmLabel.DoUpdate(lblText.Text, this, lblText);
                 frmLabel.Show();
             }
         }
@@ -464,16 +464,16 @@ namespace RQCharacterWindows
                 DialogResult dr = MessageBox.Show("Are you sure you want to trash this textbox?", "confirmation", MessageBoxButtons.OKCancel);
                 if (dr == DialogResult.OK)
                 {
-                    Label stText = (Label)this.GetNextControl(curBox, false);
-                    curBox.Parent.Controls.Remove(stText);
+                    Label lblText = (Label)this.GetNextControl(curBox, false);
+                    curBox.Parent.Controls.Remove(lblText);
                     curBox.Parent.Controls.Remove(curBox);
                     btnRoll.Focus();
                 }
             } else if (e.Alt && e.KeyCode == Keys.L)
             {
-                Label stText = (Label)this.GetNextControl(curBox, false);//jump back one to get label
+                Label lblText = (Label)this.GetNextControl(curBox, false);//jump back one to get label
                 frmLabelEdit frmLabel = new frmLabelEdit();
-                frmLabel.DoUpdate(stText.Text, this, stText);
+                frmLabel.DoUpdate(lblText.Text, this, lblText);
                 frmLabel.Show();
             }
         }
@@ -563,32 +563,32 @@ namespace RQCharacterWindows
 
         private void saveFileDialog1_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            string myStream;
-            myStream = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\n\r<character>\n\r<description>\n\r";
+            string stXML;
+            stXML = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\n\r<character>\n\r<description>\n\r";
 
             TextBox txtHistory = tcOne.TabPages[0].Controls.OfType<TextBox>().FirstOrDefault(t => this.GetNextControl(t, false).Text == "History") ?? new TextBox();
             txtHistory.Text = txtHistory.Text.Replace("\"", "'");
             txtHistory.Text = txtHistory.Text.Replace("&", " and ");
-            myStream = myStream + "<item name=\"cName\" value=\"" + System.Security.SecurityElement.Escape(stCName) + "\" />";
-            myStream = myStream + "<item name=\"cHistory\" value=\"" + System.Security.SecurityElement.Escape(txtHistory.Text.Replace("\"", "\"\"")) + "\" />";
-            myStream = myStream + XMLForControls(tcOne.TabPages[0]);
+            stXML = stXML + "<item name=\"cName\" value=\"" + System.Security.SecurityElement.Escape(stCName) + "\" />";
+            stXML = stXML + "<item name=\"cHistory\" value=\"" + System.Security.SecurityElement.Escape(txtHistory.Text.Replace("\"", "\"\"")) + "\" />";
+            stXML = stXML + XMLForControls(tcOne.TabPages[0]);
 
-            myStream = myStream + "</description>\n\r";
+            stXML = stXML + "</description>\n\r";
 
             if (tcOne.TabCount > 1)
             {
                 for (int itr = 1; itr < tcOne.TabCount; itr++)
                 {
-                    myStream = myStream + "<" + XmlConvert.EncodeLocalName(tcOne.TabPages[itr].Text) + ">\n\r";
-                    myStream = myStream + XMLForControls(tcOne.TabPages[itr]);
-                    myStream = myStream + "</" + XmlConvert.EncodeLocalName(tcOne.TabPages[itr].Text) + ">\n\r";
+                    stXML = stXML + "<" + XmlConvert.EncodeLocalName(tcOne.TabPages[itr].Text) + ">\n\r";
+                    stXML = stXML + XMLForControls(tcOne.TabPages[itr]);
+                    stXML = stXML + "</" + XmlConvert.EncodeLocalName(tcOne.TabPages[itr].Text) + ">\n\r";
 
                 }
             }
-            myStream = myStream + "</character>";
+            stXML = stXML + "</character>";
 
             cn = new XmlDocument();
-            cn.LoadXml(myStream);
+            cn.LoadXml(stXML);
             cn.Save(saveFileDialog1.FileName);
             stCharacterFile = saveFileDialog1.FileName;
             blEdited = false;
