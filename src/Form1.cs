@@ -91,7 +91,7 @@ namespace RQCharacterWindows
                     if(xItem.Attributes[0].Value == "cHistory")
                     {
                         stDescription = xItem.Attributes[1].Value;
-                        Control txtHistory = addChildText(tpDescription, 100, "History", stDescription);
+                        addChildText(tpDescription, 100, "History", stDescription);
                     } 
                     else 
                     {
@@ -101,13 +101,13 @@ namespace RQCharacterWindows
                             //should now check children and put them in a drop down
                             XmlNodeList childNodelist = xItem.ChildNodes;
                             string stChildren = nodeListString(childNodelist);
-                            Control lbFamily = addChildListbox(tpDescription, 100, stLabel, stChildren);
+                            addChildListbox(tpDescription, 100, stLabel, stChildren);
                         }
                         else
                         {
                         //we need to put the label and the value in it
                             stDescription = xItem.Attributes[1].Value;
-                            Control txtFamily = addChildText(tpDescription, 100, stLabel, stDescription);                            
+                            addChildText(tpDescription, 100, stLabel, stDescription);                            
                         }
                     } 
                 }
@@ -340,7 +340,6 @@ namespace RQCharacterWindows
                 curCB.SelectedIndex = 0;
             }
             string stCurSelected = "";
-            char[] charSep = new char[] {','};
             if (e.Alt && e.KeyCode == Keys.E && curCB.SelectedIndex >= 0)
             {
                 stCurSelected = curCB.SelectedItem.ToString();
@@ -357,7 +356,7 @@ namespace RQCharacterWindows
                 DialogResult dr = MessageBox.Show("Are you sure you want to delete this entry?", "confirmation", MessageBoxButtons.OKCancel);
                 if (dr == DialogResult.OK)
                 {
-                    cmbEntryDelete(((ComboBox)sender));
+                    cmbEntryDelete(curCB);
                 }
             }
             else if (e.Alt && e.KeyCode == Keys.A)
@@ -424,21 +423,19 @@ namespace RQCharacterWindows
             for (int itr = 0; itr <= (childNodelist.Count - 1); itr++)
             {
                 xItem = childNodelist[itr];
-                string stLabel = "";
-
-                stLabel = xItem.Attributes[0].Value;
+                string stLabel = xItem.Attributes[0].Value;
                 if (xItem.HasChildNodes)
                 {
                     //should now check children and put them in a drop down
                     XmlNodeList grandchildNodelist = xItem.ChildNodes;
                     string stChildren = nodeListString(grandchildNodelist);
-                    Control lbFamily = addChildListbox(tPage, 100, stLabel, stChildren);
+                    addChildListbox(tPage, 100, stLabel, stChildren);
                 }
                 else
                 {
                     //we need to put the label and the value in it
                     stDescription = xItem.Attributes[1].Value;
-                    Control txtFamily = addChildText(tPage, 100, stLabel, stDescription);
+                    addChildText(tPage, 100, stLabel, stDescription);
 
                 }
             }
@@ -563,14 +560,13 @@ namespace RQCharacterWindows
 
         private void saveFileDialog1_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            string stXML;
-            stXML = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\n\r<character>\n\r<description>\n\r";
+            string stXML = "<?xml version=\"1.0\" encoding=\"utf-8\" ?>\n\r<character>\n\r<description>\n\r";
 
             TextBox txtHistory = tcOne.TabPages[0].Controls.OfType<TextBox>().FirstOrDefault(t => this.GetNextControl(t, false).Text == "History") ?? new TextBox();
             txtHistory.Text = txtHistory.Text.Replace("\"", "'");
             txtHistory.Text = txtHistory.Text.Replace("&", " and ");
             stXML = stXML + "<item name=\"cName\" value=\"" + System.Security.SecurityElement.Escape(stCName) + "\" />";
-            stXML = stXML + "<item name=\"cHistory\" value=\"" + System.Security.SecurityElement.Escape(txtHistory.Text.Replace("\"", "\"\"")) + "\" />";
+            stXML = stXML + "<item name=\"cHistory\" value=\"" + System.Security.SecurityElement.Escape(txtHistory.Text) + "\" />";
             stXML = stXML + XMLForControls(tcOne.TabPages[0]);
 
             stXML = stXML + "</description>\n\r";
@@ -613,7 +609,7 @@ namespace RQCharacterWindows
                         else
                         {
                             TextBox txtChildItems = (TextBox)ctl;
-                            stXML = stXML + "<item name=\"" + System.Security.SecurityElement.Escape(ctlLabel.Text) + "\" value=\"" + System.Security.SecurityElement.Escape((txtChildItems.Text).Replace("&", " and ").Replace("\"", "'")) + "\" />\n\r";
+                            stXML = stXML + "<item name=\"" + System.Security.SecurityElement.Escape(ctlLabel.Text) + "\" value=\"" + System.Security.SecurityElement.Escape(txtChildItems.Text.Replace("&", " and ").Replace("\"", "'")) + "\" />\n\r";
                         }
                     }
                 } 
@@ -669,11 +665,9 @@ namespace RQCharacterWindows
         private string fileNameOnly(string stFullName)
         {
             //take a fully qualified file path, return only file name
-            string stReturn = "";
             char[] charSep = new char[] { System.IO.Path.DirectorySeparatorChar };
             string[] stEachPath = stFullName.Split(charSep);
-            stReturn = stEachPath[stEachPath.Count()-1];
-            return stReturn;
+            return stEachPath[stEachPath.Count()-1];
         }
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
